@@ -1,0 +1,50 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class ChangeMaterialProperties : MonoBehaviour
+{
+
+    public Material EnvironmentMaterial;
+    public Color colorToChangeTo;
+
+    GameManager gm;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        EnvironmentMaterial.color = Color.white;
+        gm = gameObject.GetComponent<GameManager>();
+    }
+
+    public void MakeEnvironmentDarker()
+    {
+        StartCoroutine(ActuallyChange());
+    }
+
+    IEnumerator ActuallyChange()
+    {
+        while (EnvironmentMaterial.color != colorToChangeTo)
+        {
+            // The factor is Time.time since startup, not since this call, so at 12 seconds in it
+            // is 1.2 and clamps straight to the target.
+            EnvironmentMaterial.color = Color.Lerp(Color.white, colorToChangeTo, Time.time * 0.1f);
+            yield return new WaitForEndOfFrame();
+        }
+    }
+
+    public void PingPongBetweenColor()
+    {
+        StartCoroutine(ActuallyPingPong());
+    }
+
+    IEnumerator ActuallyPingPong()
+    {
+        while (!gm.gameEnded)
+        {
+            // PingPong(Time.time, 1) swings 0 to 1 and back every two seconds until the game ends.
+            EnvironmentMaterial.color = Color.Lerp(Color.white, colorToChangeTo, Mathf.PingPong(Time.time, 1));
+            yield return new WaitForEndOfFrame();
+        }
+    }
+}
