@@ -205,6 +205,7 @@ public class MainMenuController : MonoBehaviour
     private IEnumerator AdWatchedLoadLevel()
     {
         yield return new WaitForSeconds(1);
+        LoadLevel(levelSelected);
     }
 
     public void LoadLevel(int levelno)

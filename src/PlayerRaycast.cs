@@ -236,6 +236,19 @@ public class PlayerRaycast : MonoBehaviour
 			OnTagOtherInteractable = false;														//Set to false
 		}
 		
+		//Raycast if hits object with tag "Examine"
+		if (Physics.Raycast(posFwd, forward, out hit, distance, layerMaskInteract.value))	//Actual RAYCAST (http://docs.unity3d.com/ScriptReference/Physics.Raycast.html | http://docs.unity3d.com/ScriptReference/RaycastHit.html)
+		{ 				
+			if (hit.transform.CompareTag (ExamineTag)) {
+				OnTagExamine = true;														//Check if hit is tagged as ExamineTag
+				RaycastedExamineObj = hit.transform.gameObject;								//Set the RaycastedExamineObj variable = the raycast
+			} else {																		//If not...
+				OnTagExamine = false;														//Set to false
+			}
+		}else{
+			OnTagExamine = false;														//Set to false
+		}
+		
 		//Can't Pick Up
 		if (OnTagExamine && CrossPlatformInputManager.GetButtonDown("Fire1") && !RaycastedExamineObj.GetComponent<HDK_InteractObject>().Interactable)
 		{

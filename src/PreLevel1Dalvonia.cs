@@ -51,6 +51,7 @@ public class PreLevel1Dalvonia : MonoBehaviour
 
     public void SkipPressed()
     {
+        PlayerPrefs.SetInt("PreLevel1Skip", 1);
         SceneManager.LoadScene(1);
 
     }
