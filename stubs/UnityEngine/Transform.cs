@@ -21,6 +21,7 @@ namespace UnityEngine
             get => parentTransform;
             set
             {
+                if (value == parentTransform) return;
                 bool wasActive = gameObject.activeInHierarchy;
                 Vector3 worldPosition = position;
                 Quaternion worldRotation = rotation;

@@ -1,9 +1,9 @@
-// Stand-in for the water asset's renderer parts: they keep the tile and the cameras that render it
-// and draw nothing.
+// Stand-in for the water asset's renderer parts, PlanarReflection and WaterBase: they keep the tile
+// and the cameras that render it and draw nothing.
 using System.Collections.Generic;
 using UnityEngine;
 
-public class PlanarReflection : MonoBehaviour
+public abstract class WaterTileRenderer : MonoBehaviour
 {
     public Transform tile;
     public readonly List<Camera> cameras = new List<Camera>();
@@ -15,14 +15,6 @@ public class PlanarReflection : MonoBehaviour
     }
 }
 
-public class WaterBase : MonoBehaviour
-{
-    public Transform tile;
-    public readonly List<Camera> cameras = new List<Camera>();
+public class PlanarReflection : WaterTileRenderer { }
 
-    public void WaterTileBeingRendered(Transform tr, Camera currentCam)
-    {
-        tile = tr;
-        cameras.Add(currentCam);
-    }
-}
+public class WaterBase : WaterTileRenderer { }
