@@ -108,12 +108,13 @@ public class LevelTests : LevelScene
         On(Events.CertainNumberOfObjectivesCompletedEvents, "C");
         var hud = Child("HUD", canvas.transform);
         PlayerPrefs.SetInt("LastLoadedLevel", 3);
+        PlayerPrefs.SetInt("EasyUnlockedLevels", 6);
         gm.AnotherObjectiveDone();
         gm.AnotherObjectiveDone();
         Assert.False(hud.activeSelf);
         Engine.Run(2.1f);
         Assert.True(ui.LevelCompletePanel.activeSelf);
-        Assert.Equal((4, 4), (PlayerPrefs.GetInt("LevelsUnlocked"), PlayerPrefs.GetInt("EasyUnlockedLevels")));
+        Assert.Equal((4, 6), (PlayerPrefs.GetInt("LevelsUnlocked"), PlayerPrefs.GetInt("EasyUnlockedLevels")));
         ui.LevelCompletePanel.SetActive(false);
         gm.AnotherObjectiveDone();
         Engine.Run(2.1f);
