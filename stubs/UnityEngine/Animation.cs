@@ -48,8 +48,6 @@ namespace UnityEngine
         AnimationClip playing;
         float at;
 
-        public bool isPlaying => playing != null;
-
         public void AddClip(AnimationClip clip, string newName)
         {
             clip.name = newName;

@@ -100,7 +100,6 @@ namespace UnityEngine
         static bool Ready(Coroutine c)
         {
             if (c.done || c.endOfFrame) return false;
-            if (c.waitFor != null) return c.waitFor.done;
             return c.resumeAt >= 0 ? Time.now >= c.resumeAt - 1e-6 : c.yieldFrame < Time.frameCount;
         }
 
@@ -147,7 +146,6 @@ namespace UnityEngine
                 }
                 c.resumeAt = top.Current is WaitForSeconds wait ? Time.now + wait.seconds : -1;
                 c.endOfFrame = top.Current is WaitForEndOfFrame;
-                c.waitFor = top.Current as Coroutine;
                 c.yieldFrame = Time.frameCount;
                 return;
             }

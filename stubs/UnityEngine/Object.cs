@@ -186,8 +186,6 @@ namespace UnityEngine
                 if (this is MonoBehaviour mb && mb.awakened && go.activeInHierarchy) mb.Call(value ? "OnEnable" : "OnDisable");
             }
         }
-
-        public bool isActiveAndEnabled => isEnabled && go.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -243,17 +241,14 @@ namespace UnityEngine
         internal bool done, endOfFrame;
         internal double resumeAt = -1;
         internal int yieldFrame;
-        internal Coroutine waitFor;
     }
 
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
 
         public WaitForSeconds(float seconds) => this.seconds = seconds;
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
+    public sealed class WaitForEndOfFrame { }
 }

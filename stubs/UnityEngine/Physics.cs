@@ -22,9 +22,9 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public float mass = 1;
 
-        public void AddForce(Vector3 force) => velocity += force / mass * Time.fixedDeltaTime;
+        // A force over one physics step, on a mass of 1.
+        public void AddForce(Vector3 force) => velocity += force * Time.fixedDeltaTime;
     }
 
     public struct RaycastHit
