@@ -61,6 +61,13 @@ public abstract class LevelScene : TestScene
 
     protected void On(UnityEvent e, string mark) => e.AddListener(() => fired += mark);
 
+    protected void OnPicked()
+    {
+        On(Events.KeyPickedEvents, "K");
+        On(Events.LockPickedEvents, "L");
+        On(Events.OtherObjectPickedEvents, "O");
+    }
+
     protected static void Move(GameObject go, float x)
     {
         go.transform.position = new Vector3(x, 0, 0);
@@ -144,9 +151,7 @@ public class LevelTests : LevelScene
     public void PickedObjectFiresTheEventOfItsTagAndTapPlaysOncePerApproach()
     {
         Level();
-        On(Events.KeyPickedEvents, "K");
-        On(Events.LockPickedEvents, "L");
-        On(Events.OtherObjectPickedEvents, "O");
+        OnPicked();
         foreach (var tag in new[] { "LockPick", "Cube", "OtherInteractable", "Key", "Untagged" })
         {
             gm.SetObjectToPick(Box(tag, 0));

@@ -46,9 +46,7 @@ public class PlayerRaycastTests : LevelScene
     public void LookingAtItemsHighlightsThemAndFire1TakesThem()
     {
         Player();
-        On(Events.KeyPickedEvents, "K");
-        On(Events.LockPickedEvents, "L");
-        On(Events.OtherObjectPickedEvents, "O");
+        OnPicked();
         var lamp = Look("Untagged");
         var light = Child("Glow", lamp.transform, true, typeof(Light)).GetComponent<Light>();
         light.enabled = false;
