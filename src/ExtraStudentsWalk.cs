@@ -17,7 +17,7 @@ public class ExtraStudentsWalk : MonoBehaviour {
         if(coll.gameObject.CompareTag("ExtraStudent"))
         {
              coll.gameObject.transform.LookAt(NextWaypoint);
-             coll.gameObject.GetComponent<Rigidbody>().velocity = Vector3.forward * 1;
+             coll.gameObject.GetComponent<Rigidbody>().velocity = coll.gameObject.transform.forward * 1;
         }
     }
 

@@ -205,6 +205,7 @@ public class GameManager : MonoBehaviour
         if (noOfObjectivesDone == noOfObjectivesInLevel)
         {
             LevelComplete_Direct(2);
+            gameEnded = true;
         }
     }
 

@@ -33,7 +33,8 @@ public class Pool : MonoBehaviour
 				else 
 				{
 				ObjectPool[i] = Instantiate(ObjectToPool);
-				ObjectPool[i].SetActive(false);
+				ObjectPool[i].SetActive(true);
+				return ObjectPool[i];
 				}
 			}
 		}

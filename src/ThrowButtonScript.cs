@@ -24,9 +24,7 @@ public class ThrowButtonScript : MonoBehaviour
             .gameObject.GetComponent<ThrowingScript>();
 
         tcNormal = normalAxis.GetComponent<TouchController>();
-        // tcMouse is read from normalAxis, so both fields refer to the same controller and
-        // MouseAxis's own controller is never used.
-        tcMouse = normalAxis.GetComponent<TouchController>();
+        tcMouse = MouseAxis.GetComponent<TouchController>();
     }
 
     public void OnThrowButtonDown()
@@ -61,9 +59,7 @@ public class ThrowButtonScript : MonoBehaviour
             tcMouse.DisableController();
             MouseAxis.SetActive(false);
 
-            // This enables tcMouse again, which is the same controller as tcNormal, so the normal
-            // axis works again.
-            tcMouse.EnableController();
+            tcNormal.EnableController();
             normalAxis.SetActive(true);
 
             isAiming = false;

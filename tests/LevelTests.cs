@@ -122,6 +122,9 @@ public class LevelTests : LevelScene
         Engine.Run(2.1f);
         Assert.True(ui.LevelCompletePanel.activeSelf);
         Assert.Equal((4, 6), (PlayerPrefs.GetInt("LevelsUnlocked"), PlayerPrefs.GetInt("EasyUnlockedLevels")));
+        gm.GotCaught();
+        Engine.Run(5.1f);
+        Assert.True(ui.LevelCompletePanel.activeSelf && !ui.LevelFailedPanel.activeSelf);
         ui.LevelCompletePanel.SetActive(false);
         gm.AnotherObjectiveDone();
         Engine.Run(2.1f);

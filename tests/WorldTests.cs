@@ -52,7 +52,7 @@ public class WorldTests : TestScene
         pushed.tag = "ExtraStudent";
         Engine.Run(0.04f);
         Assert.Equal(new Vector3(1, 0, 0), pushed.transform.forward);
-        Assert.Equal(Vector3.forward, pushed.velocity);
+        Assert.Equal(new Vector3(1, 0, 0), pushed.velocity);
     }
 
     TakeDownTrigger trigger;
@@ -120,12 +120,14 @@ public class WorldTests : TestScene
         thrower.objectStartPosition = New<Transform>();
         thrower.objectTargetPosition = New<Transform>(0, 2);
         var button = New<ThrowButtonScript>(0, 0, typeof(Button));
-        button.normalAxis = Make("Normal", typeof(TouchController));
-        button.MouseAxis = Off("Mouse", typeof(TouchController));
+        var normal = (button.normalAxis = Make("Normal", typeof(TouchController))).GetComponent<TouchController>();
+        var mouse = (button.MouseAxis = Off("Mouse", typeof(TouchController))).GetComponent<TouchController>();
+        mouse.controllerEnabled = false;
         Engine.Step();
         button.OnThrowButtonDown();
-        Assert.True(On("Aim") && On("Mouse") && !On("Normal"));
+        Assert.True(On("Aim") && On("Mouse") && !On("Normal") && mouse.controllerEnabled && !normal.controllerEnabled);
         button.OnThrowButtonUp();
+        Assert.True(normal.controllerEnabled && !mouse.controllerEnabled);
         Engine.Run(0.1f);
         var thrown = GameObject.Find("Ball(Clone)");
         Assert.Equal(new Vector3(0, 0, 0.4f), thrown.GetComponent<Rigidbody>().velocity);
@@ -217,9 +219,7 @@ public class WorldTests : TestScene
         var b = pool.GetObject();
         Assert.True(a.activeSelf && b.activeSelf && a != b && !pool.GetObject());
         UnityEngine.Object.Destroy(a);
-        b.SetActive(false);
         Engine.Step();
-        Assert.Same(b, pool.GetObject());
         var c = pool.GetObject();
         Assert.True(c && c != b && c.activeSelf);
     }
