@@ -24,11 +24,11 @@ public class ChangeMaterialProperties : MonoBehaviour
 
     IEnumerator ActuallyChange()
     {
+        float startTime = Time.time;
         while (EnvironmentMaterial.color != colorToChangeTo)
         {
-            // The factor is Time.time since startup, not since this call, so at 12 seconds in it
-            // is 1.2 and clamps straight to the target.
-            EnvironmentMaterial.color = Color.Lerp(Color.white, colorToChangeTo, Time.time * 0.1f);
+            // The factor counts from this call, so the fade takes ten seconds whenever it starts.
+            EnvironmentMaterial.color = Color.Lerp(Color.white, colorToChangeTo, (Time.time - startTime) * 0.1f);
             yield return new WaitForEndOfFrame();
         }
     }

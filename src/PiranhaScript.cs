@@ -29,6 +29,8 @@ public class PiranhaScript : MonoBehaviour {
         }
         else
         {
+            BG.SetActive(false);
+            ParentObject.SetActive(false);
         }
     }
 
@@ -54,6 +56,8 @@ public class PiranhaScript : MonoBehaviour {
 
 
         yield return new WaitForSeconds(2.0f);
+        ParentObject.SetActive(false);
+        BGMainMenuSound.SetActive(true);
 
     }
 }

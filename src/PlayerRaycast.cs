@@ -84,15 +84,22 @@ public class PlayerRaycast : MonoBehaviour
 		Debug.Log("Position: "+posFwd.x+", "+posFwd.y+", "+posFwd.z);
 		Debug.Log("Direction: "+forward.x+", "+forward.y+", "+forward.z);
 		
-		// This gizmo points straight up from this transform, so it does not show the ray actually
-		// cast below.
-		Debug.DrawRay(transform.position, Vector3.up * distance, RayGizmoColor);		//This simply draws a line in the scene
+		Debug.DrawRay(posFwd, forward * distance, RayGizmoColor);		//This simply draws a line in the scene
                                                                                        
         // The first cast drives the highlight, crosshair and item name; each tag block below casts
         // the same ray again and overwrites hit.
-        if (Physics.Raycast(posFwd, forward, out hit, distance, layerMaskInteract.value))	//Actual RAYCAST (http://docs.unity3d.com/ScriptReference/Physics.Raycast.html | http://docs.unity3d.com/ScriptReference/RaycastHit.html)
+        // A hit on an object that is not interactable counts as a miss.
+        if (Physics.Raycast(posFwd, forward, out hit, distance, layerMaskInteract.value) && hit.transform.gameObject.GetComponent<HDK_InteractObject>())	//Actual RAYCAST (http://docs.unity3d.com/ScriptReference/Physics.Raycast.html | http://docs.unity3d.com/ScriptReference/RaycastHit.html)
 		{
 			if(hit.transform.gameObject.GetComponent<HDK_InteractObject>()){
+				// Moving straight from one interactable to another turns the previous highlight off.
+				if(raycasted_obj != null && raycasted_obj != hit.transform.gameObject){
+					if(raycasted_obj.GetComponent<HDK_WithEmission>()){
+						raycasted_obj.GetComponent<HDK_WithEmission>().rayed = false;
+					}else if(!raycasted_obj.GetComponent<HDK_WithEmission>() && raycasted_obj.GetComponentInChildren<Light>() && !raycasted_obj.GetComponent<HDK_WithNoEmission>()){
+						raycasted_obj.GetComponentInChildren<Light>().enabled = false;
+					}
+				}
 				raycasted_obj = hit.transform.gameObject;
  				if(raycasted_obj.GetComponent<HDK_WithEmission>()){
 					raycasted_obj.GetComponent<HDK_WithEmission>().rayed = true;

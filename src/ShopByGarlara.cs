@@ -244,7 +244,7 @@ public class ShopByGarlara : MonoBehaviour
 	{
 		Weapons[0].transform.parent.transform.parent = TargetPos;
 		Weapons[0].transform.parent.localPosition = new Vector3(0,0,0);
-		Weapons[0].transform.parent.localRotation = new Quaternion(0,0,0,0);
+		Weapons[0].transform.parent.localRotation = Quaternion.identity;
 	}
 
 	public void BackBtnPressed()

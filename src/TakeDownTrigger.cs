@@ -27,12 +27,8 @@ void OnTriggerEnter(Collider other)
 		btnTackle.SetActive(true);
 		takeDown.player = player;
 		takeDown.police = police;
-		if(currentObject){
-			takeDown.objectToOpen = currentObject;
-		}
-		if(nearPos){
-			takeDown.nearPos = nearPos;
-		}
+		takeDown.objectToOpen = currentObject;
+		takeDown.nearPos = nearPos;
 		takeDown.canDie = canDieObject;
 		takeDown.triggerObject = this;
 	}

@@ -213,10 +213,11 @@ public class LevelTests : LevelScene
         change.colorToChangeTo = Color.black;
         Engine.Step();
         Assert.Equal(Color.white, mat.color);
+        Engine.Run(10);
         change.MakeEnvironmentDarker();
         Engine.Run(5);
         Assert.InRange(mat.color.r, 0.45f, 0.55f);
-        Engine.Run(5);
+        Engine.Run(6);
         Assert.Equal(Color.black, mat.color);
         change.PingPongBetweenColor();
         Engine.Run(0.5f);

@@ -91,20 +91,22 @@ public class MenuTests : TestScene
         return music;
     }
 
-    static Image Splash(out Image bg)
+    static PiranhaScript Splash(out Image bg)
     {
         var p = Add<PiranhaScript>();
         p.Logo = New<Image>();
         bg = New<Image>();
         p.BG = bg.gameObject;
+        (p.ParentObject, p.BGMainMenuSound) = (Obj(null), Obj(null, false));
         bg.canvasRenderer.SetAlpha(0);
-        return Activate(p).Logo;
+        return Activate(p);
     }
 
     [Fact]
     public void SplashFadesInAndOutOnlyOnFirstAwake()
     {
-        var logo = Splash(out var bg);
+        var p = Splash(out var bg);
+        var logo = p.Logo;
         Assert.Equal(0, logo.canvasRenderer.GetAlpha());
         Engine.Run(2.5f);
         Assert.InRange(logo.canvasRenderer.GetAlpha(), 0.4f, 0.6f);
@@ -112,9 +114,11 @@ public class MenuTests : TestScene
         Assert.Equal((1f, 1f), Alpha(logo, bg));
         Engine.Run(3);
         Assert.Equal((0f, 0f), Alpha(logo, bg));
-        logo = Splash(out bg);
+        Assert.Equal("01", On(p.ParentObject, p.BGMainMenuSound));
+        p = Splash(out bg);
         Engine.Run(5);
-        Assert.Equal((1f, 0f), Alpha(logo, bg));
+        Assert.Equal((1f, 0f), Alpha(p.Logo, bg));
+        Assert.Equal("00", On(p.BG, p.ParentObject));
     }
 
     [Fact]

@@ -53,9 +53,16 @@ public class PlayerRaycastTests : LevelScene
         Engine.Step();
         Assert.True(light.enabled);
         Assert.Equal((false, true), (ray.normal_Crosshair.activeSelf, ray.interact_Crosshair.activeSelf));
-        Move(lamp, 9);
+        // Another interactable, then a plain object on the mask, in front of the lamp.
+        var wall = Box("Untagged", 0, typeof(HDK_InteractObject));
+        wall.layer = 8;
+        wall.transform.position = Vector3.forward;
+        Engine.Step();
         Assert.False(light.enabled);
+        Object.Destroy(wall.GetComponent<HDK_InteractObject>());
+        Engine.Run(0.04f);
         Assert.True(ray.normal_Crosshair.activeSelf);
+        Move(wall, 9);
         foreach (var tag in new[] { "Key", "LockPick", "OtherInteractable" })
         {
             var taken = Look(tag, typeof(HDK_WithEmission)).GetComponent<HDK_InteractObject>();

@@ -69,7 +69,9 @@ public class WorldTests : TestScene
         trigger.btnTackle = attack.gameObject;
         trigger.player = New<Animator>(0, -10, typeof(Collider)).transform;
         trigger.police = police.transform;
-        trigger.nearPos = New<Transform>(0, 3);
+        // The button keeps an earlier zone's near position; this zone has one only when the police can die.
+        attack.nearPos = New<Transform>(0, 3);
+        trigger.nearPos = canDie ? attack.nearPos : null;
         trigger.currentObject = Off("Cell");
         trigger.canDieObject = canDie;
         Engine.Step();
@@ -99,6 +101,7 @@ public class WorldTests : TestScene
     {
         TakeDown(false);
         attack.TackleAttack();
+        Assert.Equal(Vector3.zero, trigger.player.position);
         Engine.Run(5.1f);
         Assert.True(On("Cell") && trigger == null && police.health == 100 && !Has(police, "Die"));
     }
