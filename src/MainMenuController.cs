@@ -252,9 +252,9 @@ public class MainMenuController : MonoBehaviour
     /// A single handler for the exit popup. "popup" opens it with an ad, "Yes" quits, "No" returns
     /// to the menu, and any other string does nothing.
     /// </summary>
-    public void AppExitClicked(string senderPAram)
+    public void AppExitClicked(string senderParam)
     {
-        switch (senderPAram)
+        switch (senderParam)
         {
             case "popup":
                 // Checked here only, while other ad calls assume the ConsoliAds instance exists.
