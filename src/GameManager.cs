@@ -85,7 +85,7 @@ public class GameManager : MonoBehaviour
             // "0:00" instead of showing a negative time.
             if (currentTimeValue < 0)
             {
-                uicontroller.timer_UI.GetComponentInChildren<Text>().text = string.Format("{0:0}:{1:00}", 0, 0); ;
+                uicontroller.timer_UI.GetComponentInChildren<Text>().text = string.Format("{0:0}:{1:00}", 0, 0);
             }
         }
     }
@@ -143,10 +143,9 @@ public class GameManager : MonoBehaviour
     {
         if (objectToPick != null)
         {
-            var toEquip = objectToPick;
             // The item's tag decides which event fires. An object whose tag matches none of the
             // four tags only plays the equip sound.
-            OnItemEquipped(toEquip.tag);
+            OnItemEquipped(objectToPick.tag);
             objectToPick = null;
         }
     }
@@ -182,9 +181,7 @@ public class GameManager : MonoBehaviour
         int minutes = (int)Mathf.Floor(currentTimeValue / 60);
         int seconds = (int)currentTimeValue % 60;
 
-        string stringToRet = string.Format("{0:0}:{1:00}", minutes, seconds);
-
-        return stringToRet;
+        return string.Format("{0:0}:{1:00}", minutes, seconds);
     }
 
     public void AnotherObjectiveDone()

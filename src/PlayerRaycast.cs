@@ -397,8 +397,7 @@ public class PlayerRaycast : MonoBehaviour
 				Player.GetComponent<HDK_Flashlight>().SendMessage("AddBattery");
 				// five_battery is read after AddBattery; while it is true the battery stays in the
 				// world and no sound plays.
-				bool temp = HDK_Flashlight.five_battery;
-				if(temp == false)
+				if(!HDK_Flashlight.five_battery)
 				{
 					Destroy(hit.transform.gameObject);											//Destroys "FlashlightBattery"
 					GetComponent<AudioSource>().clip = GeneralPickup[Random.Range(0, GeneralPickup.Length)];
