@@ -24,11 +24,11 @@ public class GameManager : MonoBehaviour
     [Tooltip("Level will complete if all objectives are completed")]
     public int noOfObjectivesInLevel = 3;
 
-    #region SepicialEvents
+    #region SpecialEvents
 
     public int noOfObjectivesForCertainEvents = 999;
 
-    #endregion SepicialEvents
+    #endregion SpecialEvents
 
     public int noOfObjectivesDone = 0;
     private int graphicsQuality;

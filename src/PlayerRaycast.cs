@@ -36,15 +36,15 @@ public class PlayerRaycast : MonoBehaviour
 	private string PlayAudioTag = "PlayAudio";
 	private string ExamineTag = "Examine";
 	[HeaderAttribute("Tags Bools")]
-	private bool OnTagKey;								//Raccast key bool
-	private bool OnTagFlashlight;						//Raccast flashlight bool
-	private bool OnTagFlashlightBattery;				//Raccast flashlight battery bool
-	private bool OnTagDoor;								//Raccast door bool
-	private bool OnTagLockPick;							//Raccast lock pick bool
-	private bool OnTagOtherInteractable;				//Raccast bool for anyother items
-	private bool OnTagPaper;							//Raccast paper bool
-	private bool OnTagPlayAudio;						//Raccast audio bool
-	private bool OnTagExamine;							//Raccast examine bool
+	private bool OnTagKey;								//Raycast key bool
+	private bool OnTagFlashlight;						//Raycast flashlight bool
+	private bool OnTagFlashlightBattery;				//Raycast flashlight battery bool
+	private bool OnTagDoor;								//Raycast door bool
+	private bool OnTagLockPick;							//Raycast lock pick bool
+	private bool OnTagOtherInteractable;				//Raycast bool for anyother items
+	private bool OnTagPaper;							//Raycast paper bool
+	private bool OnTagPlayAudio;						//Raycast audio bool
+	private bool OnTagExamine;							//Raycast examine bool
 	[HeaderAttribute("Other")]
 	private GameObject Player;
 	public float RevealWait;
