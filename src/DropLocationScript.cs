@@ -62,7 +62,7 @@ public class DropLocationScript : MonoBehaviour {
 
         // The second event set fires only if the GameManager's objective count equals this number;
         // the default 999 effectively never matches.
-        if(GameObject.Find("GameManager").gameObject.GetComponent<GameManager>().noOfObjectivesDone == gameManagerObjectiveNumberToInvokeCertainEvents)
+        if(GameObject.Find("GameManager").GetComponent<GameManager>().noOfObjectivesDone == gameManagerObjectiveNumberToInvokeCertainEvents)
         {
             GameManagerObjectivesFulfilledEvents.Invoke();
         }

@@ -17,7 +17,7 @@ public class KaneTheClownMenu : MonoBehaviour
     {
         anim = GetComponent<Animator>();
         anim.SetBool("Dancing", true);
-        audioSource = GameObject.Find("Main Camera").gameObject.GetComponent<AudioSource>();
+        audioSource = GameObject.Find("Main Camera").GetComponent<AudioSource>();
 
         // The first teleport happens after 10 seconds, then every 8 seconds after that.
         InvokeRepeating("Teleport", 10, 8);

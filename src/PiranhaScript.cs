@@ -22,7 +22,7 @@ public class PiranhaScript : MonoBehaviour {
             GameStart = false;
 
             // A zero-length cross-fade hides the logo at once so it can fade in later.
-            Logo.GetComponent<Image>().CrossFadeAlpha(0.0f, 0.0f, false);
+            Logo.CrossFadeAlpha(0.0f, 0.0f, false);
 
             StartCoroutine(StartAnim());
 
@@ -42,7 +42,7 @@ public class PiranhaScript : MonoBehaviour {
 
         Logo.transform.localPosition = Vector3.zero;
         //Fade in
-        Logo.GetComponent<Image>().CrossFadeAlpha(1.0f, 3.0f, false);
+        Logo.CrossFadeAlpha(1.0f, 3.0f, false);
         BG.GetComponent<Image>().CrossFadeAlpha(1.0f, 3.0f, false);
 
 
@@ -51,7 +51,7 @@ public class PiranhaScript : MonoBehaviour {
 
 
         //Fade out
-        Logo.GetComponent<Image>().CrossFadeAlpha(0, 2.0f, false);
+        Logo.CrossFadeAlpha(0, 2.0f, false);
         BG.GetComponent<Image>().CrossFadeAlpha(0, 2.0f, false);
 
 

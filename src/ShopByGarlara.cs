@@ -51,7 +51,7 @@ public class ShopByGarlara : MonoBehaviour
 		CheckWeaponSelected();
 		iterator = 0;
 		OutFitIterator = 0;
-		TempTransform = Weapons[0].transform.parent.GetComponent<Transform>();
+		TempTransform = Weapons[0].transform.parent;
 	}
 
 	void CheckWeaponSelected()
@@ -242,7 +242,7 @@ public class ShopByGarlara : MonoBehaviour
 
 	void ChangeWeaponPos(Transform TargetPos)
 	{
-		Weapons[0].transform.parent.transform.parent = TargetPos;
+		Weapons[0].transform.parent.parent = TargetPos;
 		Weapons[0].transform.parent.localPosition = new Vector3(0,0,0);
 		Weapons[0].transform.parent.localRotation = Quaternion.identity;
 	}
@@ -298,7 +298,7 @@ public class ShopByGarlara : MonoBehaviour
 		if(GameObject.Find(InAppPrefsName))
 		{
 		Debug.Log("In There");
-		OwnParent = GameObject.Find(InAppPrefsName).transform.parent.transform.parent.gameObject;
+		OwnParent = GameObject.Find(InAppPrefsName).transform.parent.parent.gameObject;
 		CheckAllUnLocked(OwnParent);
 		}
 		

@@ -49,7 +49,7 @@ public class ThrowingScript : MonoBehaviour
     public void Throw()
     {
         
-        GameObject objectToThrow = (GameObject) Instantiate(throwObjectPrefab, objectStartPosition.position, Quaternion.identity);
+        GameObject objectToThrow = Instantiate(throwObjectPrefab, objectStartPosition.position, Quaternion.identity);
 
         Rigidbody rb = objectToThrow.GetComponent<Rigidbody>();
         
