@@ -22,7 +22,7 @@ public class ChangeLevelDescription : MonoBehaviour {
         if(ifScaleUp)
         transform.localScale = Vector3.Lerp(transform.localScale, new Vector3(1.2f,1.2f,1.2f),Time.deltaTime * speed);
         else
-        transform.localScale = Vector3.Lerp(transform.localScale, new Vector3(1, 1, 1), Time.deltaTime * speed);
+        transform.localScale = Vector3.Lerp(transform.localScale, Vector3.one, Time.deltaTime * speed);
 
     }
 

@@ -243,7 +243,7 @@ public class ShopByGarlara : MonoBehaviour
 	void ChangeWeaponPos(Transform TargetPos)
 	{
 		Weapons[0].transform.parent.parent = TargetPos;
-		Weapons[0].transform.parent.localPosition = new Vector3(0,0,0);
+		Weapons[0].transform.parent.localPosition = Vector3.zero;
 		Weapons[0].transform.parent.localRotation = Quaternion.identity;
 	}
 
