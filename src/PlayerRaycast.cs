@@ -9,15 +9,15 @@ using UnityStandardAssets.CrossPlatformInput;
 /// </summary>
 public class PlayerRaycast : MonoBehaviour 
 {	
-	[HeaderAttribute("Raycast")]
+	[Header("Raycast")]
 	public float distance = 2f;
-	[HeaderAttribute("Crosshair")]
+	[Header("Crosshair")]
 	public GameObject normal_Crosshair;			//The player crosshair for normal GUI states
 	public GameObject interact_Crosshair;		//The player crosshair for interact GUI states
 	public LayerMask layerMaskInteract;
 	public Color RayGizmoColor;					//The color of the raycast line
 	private RaycastHit hit;						//The actual raycast
-	[HeaderAttribute("SFX")]
+	[Header("SFX")]
 	public AudioClip[] KeyPickup;
 	public AudioClip[] GeneralPickup;
 	public AudioClip[] PaperPickup;
@@ -25,7 +25,7 @@ public class PlayerRaycast : MonoBehaviour
 	public AudioClip CantPickup;
 	public float pickupVolume;
 	public float revealVolume;
-	[HeaderAttribute("Tags")]
+	[Header("Tags")]
 	private string KeyTag = "Key";
 	private string FlashlightTag = "Flashlight";
 	private string FlashlightBatteryTag = "FlashlightBattery";
@@ -35,7 +35,7 @@ public class PlayerRaycast : MonoBehaviour
 	private string PaperTag = "Paper";
 	private string PlayAudioTag = "PlayAudio";
 	private string ExamineTag = "Examine";
-	[HeaderAttribute("Tags Bools")]
+	[Header("Tags Bools")]
 	private bool OnTagKey;								//Raycast key bool
 	private bool OnTagFlashlight;						//Raycast flashlight bool
 	private bool OnTagFlashlightBattery;				//Raycast flashlight battery bool
@@ -45,7 +45,7 @@ public class PlayerRaycast : MonoBehaviour
 	private bool OnTagPaper;							//Raycast paper bool
 	private bool OnTagPlayAudio;						//Raycast audio bool
 	private bool OnTagExamine;							//Raycast examine bool
-	[HeaderAttribute("Other")]
+	[Header("Other")]
 	private GameObject Player;
 	public float RevealWait;
 	public GameObject ItemNameText;
